@@ -137,6 +137,15 @@ namespace Simple_Animator
             {
                 frame.Parts.Add(part.Clone());
             }
+            // Part.Clone keeps the source's Parent, so links inside this frame are pointed at the
+            // clones.
+            foreach (Part part in frame.Parts)
+            {
+                if (parts.Contains(part.Parent))
+                {
+                    part.Parent = frame.Parts[parts.IndexOf(part.Parent)];
+                }
+            }
             return frame;
         }
 

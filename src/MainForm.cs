@@ -22,6 +22,11 @@ namespace Simple_Animator
         /// </summary>
         internal int current;
 
+        /// <summary>
+        /// True while the frames play; the canvas then shows them without bounds or origins
+        /// </summary>
+        internal bool playing;
+
         internal ToolStrip toolStrip;
         internal Panel canvasPanel;
         internal PictureBox canvas;
@@ -30,6 +35,9 @@ namespace Simple_Animator
         internal ListBox partList;
         internal NumericUpDown partX, partY, partWidth, partHeight, originX, originY, rotation;
         internal ComboBox parent;
+        internal ToolStripLabel frameLabel;
+        internal ToolStripButton loop;
+        internal NumericUpDown frameWidth, frameHeight;
 
         /// <summary>
         /// True while the fields are filled from a part, so that their change events leave it alone
@@ -42,6 +50,7 @@ namespace Simple_Animator
         public MainForm()
         {
             InitializeComponent();
+            ShowFrame(0);
             Redraw();
         }
 
@@ -55,42 +64,58 @@ namespace Simple_Animator
             // Frame.Draw's outline gradient steps eight times a second, so the canvas is redrawn as
             // often.
             timer = new Timer { Interval = 125 };
-            timer.Tick += (sender, e) => Redraw();
+            timer.Tick += (sender, e) => Tick();
             timer.Start();
 
             toolStrip.Items.Add("Add part", Resources.AddTableHS, (sender, e) => AskFile(new OpenFileDialog(), "Images|*.png;*.bmp;*.jpg;*.jpeg;*.gif", AddPart));
             toolStrip.Items.Add("Delete part", Resources.BuilderDialog_delete, (sender, e) => DeletePart());
+            toolStrip.Items.Add("Add frame", Resources.WindowsHS, (sender, e) => AddFrame());
+            toolStrip.Items.Add("Next frame", Resources.Arrow, (sender, e) => ShowFrame((current + 1) % frames.Count));
+            frameLabel = new ToolStripLabel();
+            toolStrip.Items.Add(frameLabel);
+            toolStrip.Items.Add("Play", Resources.Run, (sender, e) => playing = true);
+            toolStrip.Items.Add("Pause", Resources.Pause, (sender, e) => playing = false);
+            toolStrip.Items.Add("Stop", Resources.Stop, (sender, e) =>
+            {
+                playing = false;
+                ShowFrame(0);
+            });
+            loop = new ToolStripButton("Loop", Resources.RepeatHS) { CheckOnClick = true };
+            toolStrip.Items.Add(loop);
 
             sidePanel = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 160, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
             partList = new ListBox { Height = 100 };
             partList.SelectedIndexChanged += (sender, e) => FillFields();
             sidePanel.Controls.Add(partList);
             // The range allows negative offsets and large canvases.
-            partX = AddField("X", -10000, 10000);
-            partY = AddField("Y", -10000, 10000);
-            partWidth = AddField("Width", -10000, 10000);
-            partHeight = AddField("Height", -10000, 10000);
-            originX = AddField("Origin X", -10000, 10000);
-            originY = AddField("Origin Y", -10000, 10000);
-            rotation = AddField("Rotation", -360, 360);
+            partX = AddField("X", -10000, 10000, ApplyFields);
+            partY = AddField("Y", -10000, 10000, ApplyFields);
+            partWidth = AddField("Width", -10000, 10000, ApplyFields);
+            partHeight = AddField("Height", -10000, 10000, ApplyFields);
+            originX = AddField("Origin X", -10000, 10000, ApplyFields);
+            originY = AddField("Origin Y", -10000, 10000, ApplyFields);
+            rotation = AddField("Rotation", -360, 360, ApplyFields);
             sidePanel.Controls.Add(new Label { Text = "Parent", AutoSize = true });
             parent = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
             parent.SelectedIndexChanged += (sender, e) => ApplyFields();
             sidePanel.Controls.Add(parent);
+            // Every frame keeps one size.
+            frameWidth = AddField("Frame width", 1, 10000, ResizeFrames);
+            frameHeight = AddField("Frame height", 1, 10000, ResizeFrames);
 
             Text = "Simple Animator";
-            ClientSize = new Size(800, 560);
+            ClientSize = new Size(960, 640);
             // The fill control is added first so that it takes the room the toolbar leaves.
             Controls.Add(canvasPanel);
             Controls.Add(sidePanel);
             Controls.Add(toolStrip);
         }
 
-        private NumericUpDown AddField(string label, int minimum, int maximum)
+        private NumericUpDown AddField(string label, int minimum, int maximum, Action changed)
         {
             sidePanel.Controls.Add(new Label { Text = label, AutoSize = true });
             NumericUpDown field = new NumericUpDown { Minimum = minimum, Maximum = maximum };
-            field.ValueChanged += (sender, e) => ApplyFields();
+            field.ValueChanged += (sender, e) => changed();
             sidePanel.Controls.Add(field);
             return field;
         }
@@ -146,6 +171,41 @@ namespace Simple_Animator
             part.Dispose();
             frame.SelectedPart = 0;
             ShowParts();
+        }
+
+        /// <summary>
+        /// Inserts a copy of the current frame after it and makes the copy current
+        /// </summary>
+        private void AddFrame()
+        {
+            frames.Insert(current + 1, frames[current].Clone());
+            ShowFrame(current + 1);
+        }
+
+        /// <summary>
+        /// Makes a frame current and shows its number, size and parts
+        /// </summary>
+        internal void ShowFrame(int index)
+        {
+            current = index;
+            frameLabel.Text = "Frame " + (current + 1) + " / " + frames.Count;
+            filling = true;
+            frameWidth.Value = frames[current].Size.Width;
+            frameHeight.Value = frames[current].Size.Height;
+            filling = false;
+            ShowParts();
+        }
+
+        private void ResizeFrames()
+        {
+            if (filling)
+            {
+                return;
+            }
+            foreach (Frame frame in frames)
+            {
+                frame.Resize((int)frameWidth.Value, (int)frameHeight.Value);
+            }
         }
 
         /// <summary>
@@ -213,11 +273,35 @@ namespace Simple_Animator
         }
 
         /// <summary>
+        /// Runs on each timer tick: while playing, steps to the next frame, then redraws
+        /// </summary>
+        internal void Tick()
+        {
+            if (playing)
+            {
+                if (current < frames.Count - 1)
+                {
+                    ShowFrame(current + 1);
+                }
+                else if (loop.Checked)
+                {
+                    ShowFrame(0);
+                }
+                else
+                {
+                    // Without Loop, playback stops on the last frame.
+                    playing = false;
+                }
+            }
+            Redraw();
+        }
+
+        /// <summary>
         /// Shows the current frame on the canvas
         /// </summary>
         internal void Redraw()
         {
-            canvas.Image = frames[current].Draw(true, true);
+            canvas.Image = frames[current].Draw(!playing, !playing);
             // Draw returns the same bitmap each time, so the canvas is told that it changed.
             canvas.Invalidate();
         }

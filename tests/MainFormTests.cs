@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 // Windows Forms from several test threads at once is not safe under Mono.
@@ -21,6 +23,14 @@ namespace Simple_Animator.Tests
                 bitmap.Save(filename);
             }
             return filename;
+        }
+
+        /// <summary>
+        /// Clicks the toolbar button with this text
+        /// </summary>
+        private static void Click(MainForm form, string text)
+        {
+            form.toolStrip.Items.Cast<ToolStripItem>().First(item => item.Text == text).PerformClick();
         }
 
         [Fact]
@@ -64,6 +74,73 @@ namespace Simple_Animator.Tests
                 form.DeletePart();
                 Assert.Null(child.Parent);
                 Assert.Same(child, Assert.Single(frame.Parts));
+            }
+        }
+
+        [Fact]
+        public void AddedFrameMovesItsOwnChildWithItsOwnParent()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                form.AddPart(WritePng());
+                form.AddPart(WritePng());
+                form.parent.SelectedIndex = 1;
+                Click(form, "Add frame");
+                Assert.Equal(1, form.current);
+                Assert.Equal("Frame 2 / 2", form.frameLabel.Text);
+
+                form.partList.SelectedIndex = 0;
+                form.partX.Value = 50;
+                form.Tick();
+                Assert.Equal(50, form.frames[1].Parts[1].CalculateOriginLocation().X);
+                form.frames[0].Draw(true, true);
+                Assert.Equal(0, form.frames[0].Parts[1].CalculateOriginLocation().X);
+            }
+        }
+
+        [Fact]
+        public void PlaybackStopsAtTheLastFrameUnlessLooping()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Click(form, "Add frame");
+                Click(form, "Add frame");
+                Click(form, "Stop");
+                Assert.Equal(0, form.current);
+                Click(form, "Play");
+                form.Tick();
+                form.Tick();
+                Assert.Equal(2, form.current);
+                form.Tick();
+                Assert.False(form.playing);
+                Assert.Equal(2, form.current);
+
+                Click(form, "Loop");
+                Click(form, "Play");
+                form.Tick();
+                Assert.Equal(0, form.current);
+                form.Tick();
+                Click(form, "Pause");
+                form.Tick();
+                Assert.Equal(1, form.current);
+                Click(form, "Stop");
+                Assert.Equal(0, form.current);
+            }
+        }
+
+        [Fact]
+        public void FrameSizeReachesEveryFrame()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Click(form, "Add frame");
+                form.frameWidth.Value = 400;
+                form.Tick();
+                Assert.All(form.frames, frame => Assert.Equal(new Size(400, 240), frame.Size));
+                Assert.Equal(new Size(400, 240), form.canvas.Size);
             }
         }
     }
