@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Simple_Animator.Properties;
 
@@ -82,6 +83,19 @@ namespace Simple_Animator
             });
             loop = new ToolStripButton("Loop", Resources.RepeatHS) { CheckOnClick = true };
             toolStrip.Items.Add(loop);
+            // The resources have no bitmaps for saving and opening.
+            toolStrip.Items.Add("Save", null, (sender, e) => AskFile(new SaveFileDialog(), "Animations|*.xml", SaveAnimation));
+            toolStrip.Items.Add("Open", null, (sender, e) =>
+            {
+                try
+                {
+                    AskFile(new OpenFileDialog(), "Animations|*.xml", OpenAnimation);
+                }
+                catch (InvalidOperationException exception)
+                {
+                    MessageBox.Show(this, exception.Message, Text);
+                }
+            });
 
             sidePanel = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 160, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };
             partList = new ListBox { Height = 100 };
@@ -270,6 +284,64 @@ namespace Simple_Animator
             part.Origin = new PointF((float)originX.Value, (float)originY.Value);
             part.Rotation = (float)rotation.Value;
             part.Parent = parent.SelectedIndex > 0 ? frame.Parts[parent.SelectedIndex - 1] : null;
+        }
+
+        /// <summary>
+        /// Saves every frame's size and parts to an XML file
+        /// </summary>
+        internal void SaveAnimation(string filename)
+        {
+            SaveFile saveFile = new SaveFile();
+            saveFile.Frames = frames.Select(frame => new SaveFile.FrameInfo
+            {
+                Size = frame.Size,
+                PartInfo = frame.Parts.Select(part => new SaveFile.PartInfo
+                {
+                    ImageFilename = part.ImageFilename,
+                    Size = part.Size,
+                    Location = part.Location,
+                    Origin = part.Origin,
+                    Rotation = part.Rotation,
+                    // IndexOf gives -1, which means no parent, for a null Parent.
+                    ParentIndex = frame.Parts.IndexOf(part.Parent)
+                }).ToArray()
+            }).ToArray();
+            saveFile.Save(filename);
+        }
+
+        /// <summary>
+        /// Replaces the animation with one saved in an XML file and shows its first frame. Throws
+        /// InvalidOperationException, keeping the animation it had, for a file that is not a saved
+        /// animation
+        /// </summary>
+        internal void OpenAnimation(string filename)
+        {
+            SaveFile saveFile = SaveFile.Load(filename);
+            List<Frame> opened = new List<Frame>();
+            foreach (SaveFile.FrameInfo info in saveFile.Frames)
+            {
+                Frame frame = new Frame(info.Size);
+                frame.Parts = info.PartInfo.Select(part => new Part(part.ImageFilename)
+                {
+                    Size = part.Size,
+                    Location = part.Location,
+                    Origin = part.Origin,
+                    Rotation = part.Rotation
+                }).ToList();
+                // Parents are set once every part of the frame exists.
+                for (int i = 0; i < frame.Parts.Count; i++)
+                {
+                    int parentIndex = info.PartInfo[i].ParentIndex;
+                    frame.Parts[i].Parent = parentIndex < 0 ? null : frame.Parts[parentIndex];
+                }
+                opened.Add(frame);
+            }
+            foreach (Frame frame in frames)
+            {
+                frame.Dispose();
+            }
+            frames = opened;
+            ShowFrame(0);
         }
 
         /// <summary>

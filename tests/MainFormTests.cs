@@ -143,5 +143,65 @@ namespace Simple_Animator.Tests
                 Assert.Equal(new Size(400, 240), form.canvas.Size);
             }
         }
+
+        [Fact]
+        public void SavedAnimationOpensAsItWas()
+        {
+            string filename = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            using (MainForm saved = new MainForm())
+            using (MainForm opened = new MainForm())
+            {
+                saved.Show();
+                saved.frameWidth.Value = 200;
+                saved.AddPart(WritePng());
+                saved.AddPart(WritePng());
+                saved.partX.Value = 5;
+                saved.partHeight.Value = 7;
+                saved.originY.Value = 3;
+                saved.rotation.Value = 45;
+                saved.parent.SelectedIndex = 1;
+                Click(saved, "Add frame");
+                saved.partY.Value = 9;
+                saved.SaveAnimation(filename);
+
+                opened.Show();
+                opened.OpenAnimation(filename);
+                Assert.Equal("Frame 1 / 2", opened.frameLabel.Text);
+                Assert.Equal(2, opened.partList.Items.Count);
+                Assert.Equal(200, opened.frameWidth.Value);
+                Assert.Equal(saved.frames.Count, opened.frames.Count);
+                for (int i = 0; i < saved.frames.Count; i++)
+                {
+                    Frame expected = saved.frames[i], actual = opened.frames[i];
+                    Assert.Equal(expected.Size, actual.Size);
+                    Assert.Equal(expected.Parts.Count, actual.Parts.Count);
+                    for (int j = 0; j < expected.Parts.Count; j++)
+                    {
+                        Part part = expected.Parts[j], copy = actual.Parts[j];
+                        Assert.Equal(part.ImageFilename, copy.ImageFilename);
+                        Assert.Equal(part.Size, copy.Size);
+                        Assert.Equal(part.Location, copy.Location);
+                        Assert.Equal(part.Origin, copy.Origin);
+                        Assert.Equal(part.Rotation, copy.Rotation);
+                        Assert.Equal(expected.Parts.IndexOf(part.Parent), actual.Parts.IndexOf(copy.Parent));
+                    }
+                }
+                Assert.Same(opened.frames[1].Parts[0], opened.frames[1].Parts[1].Parent);
+            }
+        }
+
+        [Fact]
+        public void OpeningAFileThatIsNotAnAnimationKeepsTheAnimation()
+        {
+            string filename = Path.GetTempFileName();
+            File.WriteAllText(filename, "not an animation");
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Frame frame = form.frames[0];
+                Assert.Throws<InvalidOperationException>(() => form.OpenAnimation(filename));
+                Assert.Same(frame, Assert.Single(form.frames));
+            }
+        }
     }
 }
