@@ -119,7 +119,8 @@ namespace Simple_Animator
 
             Text = "Simple Animator";
             ClientSize = new Size(960, 640);
-            // The fill control is added first so that it takes the room the toolbar leaves.
+            // The fill control is added first so that it takes the room the toolbar and the side
+            // panel leave.
             Controls.Add(canvasPanel);
             Controls.Add(sidePanel);
             Controls.Add(toolStrip);
@@ -150,7 +151,8 @@ namespace Simple_Animator
         }
 
         /// <summary>
-        /// Adds a part made from an image file to the current frame, at the image's size, and selects it
+        /// Adds a part made from an image file to the current frame, at the image's size, and
+        /// selects it
         /// </summary>
         internal void AddPart(string filename)
         {
