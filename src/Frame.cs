@@ -141,9 +141,10 @@ namespace Simple_Animator
             // clones.
             foreach (Part part in frame.Parts)
             {
-                if (parts.Contains(part.Parent))
+                int parentIndex = parts.IndexOf(part.Parent);
+                if (parentIndex >= 0)
                 {
-                    part.Parent = frame.Parts[parts.IndexOf(part.Parent)];
+                    part.Parent = frame.Parts[parentIndex];
                 }
             }
             return frame;
