@@ -83,27 +83,33 @@ namespace Simple_Animator
                     {
                         if (part == parts[SelectedPart])
                         {
-                            g.DrawRectangle(new Pen(new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Blue, Color.Yellow), 1), part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
+                            using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Blue, Color.Yellow))
+                            using (Pen pen = new Pen(brush, 1))
+                                g.DrawRectangle(pen, part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
                         }
                         else
                         {
-                            g.DrawRectangle(new Pen(Color.DarkBlue, 2), part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
+                            using (Pen pen = new Pen(Color.DarkBlue, 2))
+                                g.DrawRectangle(pen, part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
                         }
                     }
                     else
                     {
-                        g.DrawRectangle(new Pen(Color.DarkBlue, 2), part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
+                        using (Pen pen = new Pen(Color.DarkBlue, 2))
+                            g.DrawRectangle(pen, part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
                     }
                 }
                 if (DrawOrigins)
                 {
                     // This 4x4 circle is offset by 2 on each axis so that it is centred on the
                     // part's origin point.
-                    g.DrawEllipse(new Pen(new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Purple, Color.Orange), 2), part.CalculateOriginLocation().X - 2, part.CalculateOriginLocation().Y - 2, 4, 4);
+                    using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Purple, Color.Orange))
+                    using (Pen pen = new Pen(brush, 2))
+                        g.DrawEllipse(pen, part.CalculateOriginLocation().X - 2, part.CalculateOriginLocation().Y - 2, 4, 4);
                 }
             }
-            // The caller gets the frame's own bitmap, which the next Draw or Resize overwrites or
-            // replaces.
+            // The caller gets the frame's own bitmap, which the next Draw overwrites and Resize or
+            // Dispose frees.
             return bitmap;
         }
 
@@ -116,6 +122,8 @@ namespace Simple_Animator
         {
             // The new bitmap starts empty. The redraw below fills it, with bounds and origins
             // always shown.
+            g.Dispose();
+            bitmap.Dispose();
             bitmap = new Bitmap(Width, Height);
             g = Graphics.FromImage(bitmap);
             Draw(true, true);
@@ -160,6 +168,7 @@ namespace Simple_Animator
                 parts[i].Dispose();
             }
             g.Dispose();
+            bitmap.Dispose();
         }
     }
 }

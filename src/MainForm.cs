@@ -222,6 +222,8 @@ namespace Simple_Animator
             {
                 frame.Resize((int)frameWidth.Value, (int)frameHeight.Value);
             }
+            // Resize freed the bitmap that the canvas shows.
+            Redraw();
         }
 
         /// <summary>
@@ -344,6 +346,8 @@ namespace Simple_Animator
             }
             frames = opened;
             ShowFrame(0);
+            // The old frames' bitmaps, one of them on the canvas, are freed.
+            Redraw();
         }
 
         /// <summary>

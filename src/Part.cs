@@ -80,21 +80,25 @@ namespace Simple_Animator
         {
             // The Transform getter returns a copy, so the caller's matrix is restored after
             // drawing.
-            Matrix old = graphics.Transform.Clone();
+            Matrix old = graphics.Transform;
             Matrix m = CalculateTransform(graphics);
-            graphics.Transform = m.Clone();
+            // The setter copies the matrix, so m can be kept.
+            graphics.Transform = m;
 
             graphics.DrawImage(Image,
                 new RectangleF(PZERO, Size));
 
-            graphics.Transform = old.Clone();
+            graphics.Transform = old;
+            old.Dispose();
 
-            this.transform = m.Clone();
+            if (this.transform != null)
+                this.transform.Dispose();
+            this.transform = m;
         }
 
         public Matrix CalculateTransform(Graphics graphics)
         {
-            Matrix m = graphics.Transform.Clone();
+            Matrix m = graphics.Transform;
             m.Translate(Location.X, Location.Y);
             m.Translate(Origin.X, Origin.Y);
             // Rotates about Origin rather than the top-left corner: shift to Origin, rotate, shift
@@ -103,7 +107,8 @@ namespace Simple_Animator
             m.Translate(-Origin.X, -Origin.Y);
 
             if (Parent != null)
-                m.Multiply(GetParentTransform(Parent), MatrixOrder.Append);
+                using (Matrix parentTransform = GetParentTransform(Parent))
+                    m.Multiply(parentTransform, MatrixOrder.Append);
 
             return m;
         }
@@ -118,7 +123,8 @@ namespace Simple_Animator
 
             // Recurses up to the root. A cycle in Parent links would never end.
             if (parent.Parent != null)
-                m.Multiply(GetParentTransform(parent.Parent), MatrixOrder.Append);
+                using (Matrix parentTransform = GetParentTransform(parent.Parent))
+                    m.Multiply(parentTransform, MatrixOrder.Append);
             return m;
         }
 
@@ -138,7 +144,8 @@ namespace Simple_Animator
         public Part Clone()
         {
             Part p = new Part(this.imageFilename);
-            // Reloads the file and then replaces that image with a copy of the current one.
+            // Reloads the file, then frees that image and takes a copy of the current one instead.
+            p.Image.Dispose();
             p.Image = (Bitmap)this.Image.Clone();
 
             p.Location = this.Location;

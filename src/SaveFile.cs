@@ -45,12 +45,18 @@ namespace Simple_Animator
             SaveFile SaveFile;
             XmlSerializer q = new XmlSerializer(typeof(SaveFile));
             // The file is read from the start, and the whole document must describe a SaveFile.
-            FileStream file = new FileStream(Filename, FileMode.OpenOrCreate);
-            // XmlSerializer reports malformed or mismatched XML by throwing
-            // InvalidOperationException.
-            SaveFile = (SaveFile)q.Deserialize(file);
-            file.Close();
-            file.Dispose();
+            FileStream file = new FileStream(Filename, FileMode.Open);
+            try
+            {
+                // XmlSerializer reports malformed or mismatched XML by throwing
+                // InvalidOperationException.
+                SaveFile = (SaveFile)q.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+                file.Dispose();
+            }
             return SaveFile;
         }
 
