@@ -25,11 +25,11 @@ namespace Simple_Animator
         {
             // XmlSerializer writes only public fields and properties, so the whole animation must
             // be reachable through Frames and the nested structs.
-            XmlSerializer q = new XmlSerializer(typeof(SaveFile));
+            XmlSerializer serializer = new XmlSerializer(typeof(SaveFile));
             // FileMode.Create truncates an existing file, so a save always replaces the previous
             // contents.
             FileStream file = new FileStream(Filename, FileMode.Create);
-            q.Serialize(file, this);
+            serializer.Serialize(file, this);
             // Closing flushes the buffered XML to disk before the stream is released.
             file.Close();
             file.Dispose();
@@ -43,14 +43,14 @@ namespace Simple_Animator
         public static SaveFile Load(string Filename)
         {
             SaveFile SaveFile;
-            XmlSerializer q = new XmlSerializer(typeof(SaveFile));
+            XmlSerializer serializer = new XmlSerializer(typeof(SaveFile));
             // The file is read from the start, and the whole document must describe a SaveFile.
             FileStream file = new FileStream(Filename, FileMode.Open);
             try
             {
                 // XmlSerializer reports malformed or mismatched XML by throwing
                 // InvalidOperationException.
-                SaveFile = (SaveFile)q.Deserialize(file);
+                SaveFile = (SaveFile)serializer.Deserialize(file);
             }
             finally
             {
