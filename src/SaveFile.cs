@@ -42,7 +42,7 @@ namespace Simple_Animator
         /// <returns>A SaveFile object loaded from an XML file</returns>
         public static SaveFile Load(string Filename)
         {
-            SaveFile SaveFile;
+            SaveFile saveFile;
             XmlSerializer serializer = new XmlSerializer(typeof(SaveFile));
             // The file is read from the start, and the whole document must describe a SaveFile.
             FileStream file = new FileStream(Filename, FileMode.Open);
@@ -50,14 +50,14 @@ namespace Simple_Animator
             {
                 // XmlSerializer reports malformed or mismatched XML by throwing
                 // InvalidOperationException.
-                SaveFile = (SaveFile)serializer.Deserialize(file);
+                saveFile = (SaveFile)serializer.Deserialize(file);
             }
             finally
             {
                 file.Close();
                 file.Dispose();
             }
-            return SaveFile;
+            return saveFile;
         }
 
         /// <summary>
