@@ -69,7 +69,7 @@ namespace Simple_Animator
             g.Clear(Color.Transparent);
             // The phase steps eight times per second and wraps below pi, so after the int cast it
             // is 0 to 3. For example, at 2.5 s: round(20) % 3.1416 = 1.15, giving 1.
-            int it = (int)((float)Math.Round(time.Elapsed.TotalSeconds * 8) % Math.PI);
+            int phase = (int)((float)Math.Round(time.Elapsed.TotalSeconds * 8) % Math.PI);
 
             // Parts are drawn in list order, so later parts cover earlier ones and their outlines.
             foreach (Part part in parts)
@@ -83,7 +83,7 @@ namespace Simple_Animator
                     {
                         if (part == parts[SelectedPart])
                         {
-                            using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Blue, Color.Yellow))
+                            using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(phase) * 5), (int)(Math.Sin(phase) * 5)), new Point((int)(Math.Cos(phase) * 5) + 5, (int)(Math.Cos(phase) * 5) + 5), Color.Blue, Color.Yellow))
                             using (Pen pen = new Pen(brush, 1))
                                 g.DrawRectangle(pen, part.Bounds.X, part.Bounds.Y, part.Bounds.Width, part.Bounds.Height);
                         }
@@ -103,7 +103,7 @@ namespace Simple_Animator
                 {
                     // This 4x4 circle is offset by 2 on each axis so that it is centred on the
                     // part's origin point.
-                    using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(it) * 5), (int)(Math.Sin(it) * 5)), new Point((int)(Math.Cos(it) * 5) + 5, (int)(Math.Cos(it) * 5) + 5), Color.Purple, Color.Orange))
+                    using (Brush brush = new LinearGradientBrush(new Point((int)(Math.Sin(phase) * 5), (int)(Math.Sin(phase) * 5)), new Point((int)(Math.Cos(phase) * 5) + 5, (int)(Math.Cos(phase) * 5) + 5), Color.Purple, Color.Orange))
                     using (Pen pen = new Pen(brush, 2))
                         g.DrawEllipse(pen, part.CalculateOriginLocation().X - 2, part.CalculateOriginLocation().Y - 2, 4, 4);
                 }
