@@ -37,7 +37,7 @@ namespace Simple_Animator
         {
             get
             {
-                RectangleF bounds = new RectangleF(new PointF(0, 0), Size);
+                RectangleF bounds = new RectangleF(PZERO, Size);
                 PointF[] pts =
                     {
                         new PointF(bounds.Left, bounds.Top),
